@@ -34,8 +34,8 @@ public static class Host
         card.AddComponent<Image>();
         card.AddComponent<Card>().cardBtn = card.AddComponent<Button>();
         Engine.AddPrefab("Card", card);
-        Engine.AddPrefab("MessageBox", Dialog<UIMessage>());
-        Engine.AddPrefab("MessageBox2", Dialog<UIMessage2>());
+        Engine.AddPrefab("MessageBox", Dialog<UIMessage>("MessageBox", "Sure"));
+        Engine.AddPrefab("MessageBox2", Dialog<UIMessage2>("MessageBox2", "Sure", "Cancle"));
 
         Engine.AddScene("home", Home);
         Engine.AddScene("hard", () => Stage<Card_GameManagerHard>(card));
@@ -157,14 +157,14 @@ public static class Host
         }
     }
 
-    // The dialog prefab: Title, Content, a Sure button and, for UIMessage2, a Cancle button.
-    private static GameObject Dialog<T>() where T : MonoBehaviour
+    // A dialog prefab: Title, Content and its buttons, each with its text.
+    private static GameObject Dialog<T>(string name, params string[] buttons) where T : MonoBehaviour
     {
-        GameObject dialog = new GameObject(typeof(T) == typeof(UIMessage) ? "MessageBox" : "MessageBox2");
+        GameObject dialog = new GameObject(name);
         T message = dialog.AddComponent<T>();
         Wire(message, "Title", Child(dialog, "Title").AddComponent<Text>());
         Wire(message, "Content", Child(dialog, "Content").AddComponent<Text>());
-        foreach (string button in message is UIMessage ? new[] { "Sure" } : new[] { "Sure", "Cancle" })
+        foreach (string button in buttons)
         {
             GameObject obj = Child(dialog, button);
             Wire(message, button, obj.AddComponent<Button>());

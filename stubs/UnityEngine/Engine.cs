@@ -49,6 +49,8 @@ namespace UnityEngine
                 sceneToLoad = null;
                 scenes[activeScene]();
             }
+            // A coroutine that a Start begins in this frame goes on in a later one.
+            var due = coroutines.Where(c => c.resumeAt <= clock.Elapsed.TotalSeconds).ToList();
             List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.awoken))
             {
@@ -63,13 +65,10 @@ namespace UnityEngine
                     Step(routine);
                 }
             }
-            foreach (var coroutine in coroutines.ToArray())
+            foreach (var coroutine in due)
             {
-                if (coroutine.resumeAt <= clock.Elapsed.TotalSeconds)
-                {
-                    coroutines.Remove(coroutine);
-                    Step(coroutine.routine);
-                }
+                coroutines.Remove(coroutine);
+                Step(coroutine.routine);
             }
         }
 
@@ -104,16 +103,13 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene();
+            return new Scene { name = Engine.activeScene };
         }
     }
 
     public struct Scene
     {
-        public string name
-        {
-            get { return Engine.activeScene; }
-        }
+        public string name { get; internal set; }
 
         public GameObject[] GetRootGameObjects()
         {
