@@ -109,7 +109,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             string[] names = name.Split('/');
-            GameObject found = Engine.objects.FirstOrDefault(o => o.transform.parent == null && o.name == names[0]);
+            GameObject found = SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects().FirstOrDefault(o => o.name == names[0]);
             for (int i = 1; i < names.Length && found != null; i++)
             {
                 Transform parent = found.transform;
