@@ -112,7 +112,6 @@ public class Card_GameManagerHard : MonoBehaviour
         List<int> resultArray = new List<int>(); //随机出的数的列表 
 
         int tmpNum;
-        int max = 0;
         while (resultArray.Count < ResultCount)  //当随机个数没达到预期时循环
         {
             // Unity's integer Range excludes the upper bound, so maxNum itself is never a valid
@@ -122,7 +121,6 @@ public class Card_GameManagerHard : MonoBehaviour
             {
                 resultArray.Add(tmpNum);  //把这个值添加到 列表中
             }
-            max++;
         }
         return resultArray;
     }

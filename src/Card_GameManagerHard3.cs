@@ -110,7 +110,6 @@ public class Card_GameManagerHard3 : MonoBehaviour
         List<int> resultArray = new List<int>(); //随机出的数的列表 
 
         int tmpNum;
-        int max = 0;
         while (resultArray.Count < ResultCount)  //当随机个数没达到预期时循环
         {
             tmpNum = UnityEngine.Random.Range(0, maxNum); //随机数
@@ -118,7 +117,6 @@ public class Card_GameManagerHard3 : MonoBehaviour
             {
                 resultArray.Add(tmpNum);  //把这个值添加到 列表中
             }
-            max++;
         }
         return resultArray;
     }
