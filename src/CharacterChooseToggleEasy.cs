@@ -27,9 +27,9 @@ public class CharacterChooseToggleEasy : MonoBehaviour
             MyPublic.PublicValue.mode = 0;
 
 
-            Text score_beat_easy = GameObject.Find("Canvas/Image/bestscore").GetComponent<Text>();
+            Text bestscore = GameObject.Find("Canvas/Image/bestscore").GetComponent<Text>();
             MyPublic.PublicValue.score_best = PlayerPrefs.GetInt("score_best");
-            score_beat_easy.text = string.Format(" 最高分\n   {0}", MyPublic.PublicValue.score_best);
+            bestscore.text = string.Format(" 最高分\n   {0}", MyPublic.PublicValue.score_best);
         }
     }
 }

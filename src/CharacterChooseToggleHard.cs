@@ -25,10 +25,10 @@ public class CharacterChooseToggleHard : MonoBehaviour
             MyPublic.PublicValue.mode = 1;
 
 
-            Text score_beat_easy = GameObject.Find("Canvas/Image/bestscore").GetComponent<Text>();
+            Text bestscore = GameObject.Find("Canvas/Image/bestscore").GetComponent<Text>();
             // Reloads the best score from the same key the hard game managers write.
             MyPublic.PublicValue.score_best_hard = PlayerPrefs.GetInt("score_best_hard");
-            score_beat_easy.text = string.Format(" 最高分\n   {0}", MyPublic.PublicValue.score_best_hard);
+            bestscore.text = string.Format(" 最高分\n   {0}", MyPublic.PublicValue.score_best_hard);
         }
     }
 }
