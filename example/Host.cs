@@ -67,9 +67,10 @@ public static class Host
         {
             return false;
         }
-        if (int.TryParse(line, out int number) && number >= 1 && number <= Cards().Count)
+        List<Card> cards = Cards();
+        if (int.TryParse(line, out int number) && number >= 1 && number <= cards.Count)
         {
-            Cards()[number - 1].GetComponent<Button>().onClick.Invoke();
+            cards[number - 1].GetComponent<Button>().onClick.Invoke();
         }
         else if (line == "ok" || line == "cancel")
         {
